@@ -1,0 +1,14 @@
+using System;
+
+namespace GlobalPublic
+{
+    [Serializable]
+    public class ESpecialEffect
+    {
+        public string Text
+        {
+            get;
+            set;
+        }
+    }
+}
