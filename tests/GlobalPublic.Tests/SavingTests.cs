@@ -1,0 +1,60 @@
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace GlobalPublic.Tests
+{
+    public class SavingTests
+    {
+        [Fact]
+        public void WorkingCopyIsWrittenAndFoundAgain()
+        {
+            EProject project = TestFiles.NewProject();
+            Assert.Null(EProject.LoadFromTemp());
+
+            project.WorksName = "demo";
+            project.Sences.Add(new ESence { ImagePath = TestFiles.Png("red", Color.Red) });
+            project.SaveAsTemp();
+            Assert.True(File.Exists(Path.Combine(TestFiles.TempProjectPath, "TempProject.mmtool")));
+
+            EProject copy = EProject.LoadFromTemp();
+            Assert.Equal("demo", copy.WorksName);
+            Assert.Equal(project.Sences[0].ImagePath, Assert.Single(copy.Sences.Cast<ESence>()).ImagePath);
+        }
+
+        [Fact]
+        public void SavedProjectReopensWithEveryMediaFile()
+        {
+            EProject project = TestFiles.NewProject();
+            string red = TestFiles.Png("red", Color.Red);
+            string blue = TestFiles.Png("blue", Color.Blue, 20, 10);
+            string sound = TestFiles.Wav("sound", 1);
+            string music = TestFiles.Wav("music", 2);
+            ESence sence = new ESence { ImagePath = red };
+            project.Sences.Add(sence);
+            EMaterial material = new EMaterial { ImagePath = blue };
+            sence.Materials.Add(material);
+            material.Audios.Add(new EAudio { AudioPath = sound });
+            project.BackgroundMusic.AudioPath = music;
+
+            project.TempMovetoProject();
+            project.SaveAsProject();
+            Assert.False(Directory.Exists(TestFiles.TempProjectPath));
+            string folder = Path.GetDirectoryName(project.ProjectFilePath);
+            Assert.Single(Directory.GetFiles(Path.Combine(folder, "Sence")));
+            Assert.Single(Directory.GetFiles(Path.Combine(folder, "Material")));
+            Assert.Equal(2, Directory.GetFiles(Path.Combine(folder, "Audio")).Length);
+
+            EProject reopened = EProject.LoadFromBinary(project.ProjectFilePath);
+            Global.Project = reopened;
+            reopened.ProjectMovetoTemp();
+            ESence reopenedSence = reopened.Sences[0];
+            TestFiles.AssertSameBytes(red, reopenedSence.ImagePath);
+            TestFiles.AssertSameBytes(blue, reopenedSence.Materials[0].ImagePath);
+            TestFiles.AssertSameBytes(sound, reopenedSence.Materials[0].Audios[0].AudioPath);
+            TestFiles.AssertSameBytes(music, reopened.BackgroundMusic.AudioPath);
+            TestFiles.AssertSameBytes(project.ProjectFilePath, reopened.ProjectFileTempPath);
+        }
+    }
+}
