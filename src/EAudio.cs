@@ -145,6 +145,10 @@ namespace GlobalPublic
         /// </summary>
         internal void LoadFromTemp()
         {
+            if (File.Exists(AudioPath))
+            {
+                Global.AudioManagement.AudioInfos.Load(AudioPath);
+            }
         }
     }
 }

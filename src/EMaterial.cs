@@ -214,6 +214,10 @@ namespace GlobalPublic
         /// </summary>
         internal void LoadFromTemp()
         {
+            if (File.Exists(ImagePath))
+            {
+                Global.MaterialManagement.ImageInfos.Load(ImagePath);
+            }
         }
         #endregion
         #region=======类=======

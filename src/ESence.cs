@@ -324,6 +324,10 @@ namespace GlobalPublic
         /// </summary>
         internal void LoadFromTemp()
         {
+            if (File.Exists(ImagePath))
+            {
+                Global.SenceManagement.ImageInfos.Load(ImagePath);
+            }
         }
         #region=======类=======
         /// <summary>

@@ -25,11 +25,29 @@ namespace GlobalPublic
         public static UserLoginInfo UserLoginInfo { get; set; }
 
         /// <summary>
+        /// 场景图片管理
+        /// </summary>
+        public static ESenceManagement SenceManagement { get; set; }
+
+        /// <summary>
+        /// 图元图片管理
+        /// </summary>
+        public static EMaterialManagement MaterialManagement { get; set; }
+
+        /// <summary>
+        /// 音频管理
+        /// </summary>
+        public static EAudioManagement AudioManagement { get; set; }
+
+        /// <summary>
         /// Ensures UserLoginInfo is never null before the first access.
         /// </summary>
         static Global()
         {
             UserLoginInfo = new  UserLoginInfo();
+            SenceManagement = new ESenceManagement();
+            MaterialManagement = new EMaterialManagement();
+            AudioManagement = new EAudioManagement();
 
         }
     }

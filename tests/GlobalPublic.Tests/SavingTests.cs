@@ -24,6 +24,31 @@ namespace GlobalPublic.Tests
         }
 
         [Fact]
+        public void ReloadManagementRegistersWorkingFilesOncePerContent()
+        {
+            EProject project = TestFiles.NewProject();
+            string red = TestFiles.Png("red", Color.Red);
+            project.Sences.Add(new ESence { ImagePath = red });
+            project.Sences.Add(new ESence { ImagePath = red });
+            ESence sence = new ESence();
+            project.Sences.Add(sence);
+            EMaterial material = new EMaterial { ImagePath = TestFiles.Png("blue", Color.Blue, 20, 10) };
+            sence.Materials.Add(material);
+            material.Audios.Add(new EAudio { AudioPath = TestFiles.Wav("sound", 1) });
+            project.SaveAsTemp();
+
+            EProject copy = EProject.LoadFromTemp();
+            Global.Project = copy;
+            copy.ReloadManagement();
+            EFileInfo senceInfo = Assert.Single(Global.SenceManagement.ImageInfos.Cast<EFileInfo>());
+            Assert.Equal(copy.Sences[0].ImagePath, senceInfo.FilePath);
+            EMaterial copyMaterial = copy.Sences[2].Materials[0];
+            Assert.Equal(copyMaterial.ImagePath, Assert.Single(Global.MaterialManagement.ImageInfos.Cast<EFileInfo>()).FilePath);
+            Assert.Equal(copyMaterial.Audios[0].AudioPath, Assert.Single(Global.AudioManagement.AudioInfos.Cast<EFileInfo>()).FilePath);
+            Assert.True(File.Exists(senceInfo.FilePath));
+        }
+
+        [Fact]
         public void SavedProjectReopensWithEveryMediaFile()
         {
             EProject project = TestFiles.NewProject();
