@@ -628,6 +628,10 @@ namespace GlobalPublic
             foreach (ESence sence in Sences)
             {
                 sence.ProjectMovetoTemp();
+                if (sence.BackgroundMusic != null && sence.BackgroundMusic.AudioPath != "")
+                {
+                    sence.BackgroundMusic.ProjectMovetoTemp();
+                }
                 foreach (EMaterial material in sence.Materials)
                 {
                     material.ProjectMovetoTemp();
@@ -657,6 +661,10 @@ namespace GlobalPublic
             foreach (ESence sence in Sences)
             {
                 sence.TempMovetoProject();
+                if (sence.BackgroundMusic != null && sence.BackgroundMusic.AudioPath != "")
+                {
+                    sence.BackgroundMusic.TempMovetoProject();
+                }
                 foreach (EMaterial material in sence.Materials)
                 {
                     material.TempMovetoProject();

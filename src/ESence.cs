@@ -380,6 +380,7 @@ namespace GlobalPublic
             /// <param name="value">对象</param>
             public override void Insert(int index, EMaterial value)
             {
+                value.Sence = owner;
                 base.Insert(index, value);
                 for (int i = 0; i < this.Count; i++)
                 {

@@ -133,6 +133,27 @@ namespace GlobalPublic.Tests
         }
 
         [Fact]
+        public void InsertedLayerBelongsToSceneForTweenTime()
+        {
+            TestFiles.NewProject();
+            ESence sence = new ESence();
+            EMaterial added = new EMaterial();
+            EMaterial inserted = new EMaterial();
+            sence.Materials.Add(added);
+            sence.Materials.Insert(0, inserted);
+            Assert.Equal(new[] { 0, 1 }, new[] { inserted.ZIndex, added.ZIndex });
+
+            EKeyFrame keyFrame = new EKeyFrame { StartTime = 1000 };
+            inserted.KeyFrames.Insert(0, keyFrame);
+            keyFrame.TweenAnimation = new ETweenAnimation();
+            ETweenFrame frame = new ETweenFrame();
+            keyFrame.TweenAnimation.TweenFrames.Add(frame);
+            frame.TimePoint = 1400;
+            Assert.Equal(10, frame.ZIndex);
+            Assert.Equal(1400, frame.TimePoint);
+        }
+
+        [Fact]
         public void ThumbnailDrawsBackgroundAndVisibleLayersStartingAtZero()
         {
             TestFiles.NewProject();

@@ -49,14 +49,16 @@ namespace GlobalPublic.Tests
         }
 
         [Fact]
-        public void SavedProjectReopensWithEveryMediaFile()
+        public void SavedProjectReopensWithEveryMediaFileAndSceneMusic()
         {
             EProject project = TestFiles.NewProject();
             string red = TestFiles.Png("red", Color.Red);
             string blue = TestFiles.Png("blue", Color.Blue, 20, 10);
             string sound = TestFiles.Wav("sound", 1);
             string music = TestFiles.Wav("music", 2);
-            ESence sence = new ESence { ImagePath = red };
+            string senceMusic = TestFiles.Wav("sence-music", 3);
+            ESence sence = new ESence { ImagePath = red, BackgroundMusic = new BackgroundMusic() };
+            sence.BackgroundMusic.AudioPath = senceMusic;
             project.Sences.Add(sence);
             EMaterial material = new EMaterial { ImagePath = blue };
             sence.Materials.Add(material);
@@ -69,7 +71,7 @@ namespace GlobalPublic.Tests
             string folder = Path.GetDirectoryName(project.ProjectFilePath);
             Assert.Single(Directory.GetFiles(Path.Combine(folder, "Sence")));
             Assert.Single(Directory.GetFiles(Path.Combine(folder, "Material")));
-            Assert.Equal(2, Directory.GetFiles(Path.Combine(folder, "Audio")).Length);
+            Assert.Equal(3, Directory.GetFiles(Path.Combine(folder, "Audio")).Length);
 
             EProject reopened = EProject.LoadFromBinary(project.ProjectFilePath);
             Global.Project = reopened;
@@ -79,6 +81,7 @@ namespace GlobalPublic.Tests
             TestFiles.AssertSameBytes(blue, reopenedSence.Materials[0].ImagePath);
             TestFiles.AssertSameBytes(sound, reopenedSence.Materials[0].Audios[0].AudioPath);
             TestFiles.AssertSameBytes(music, reopened.BackgroundMusic.AudioPath);
+            TestFiles.AssertSameBytes(senceMusic, reopenedSence.BackgroundMusic.AudioPath);
             TestFiles.AssertSameBytes(project.ProjectFilePath, reopened.ProjectFileTempPath);
         }
     }
