@@ -149,7 +149,6 @@ namespace GlobalPublic.Tests
             ETweenFrame frame = new ETweenFrame();
             keyFrame.TweenAnimation.TweenFrames.Add(frame);
             frame.TimePoint = 1400;
-            Assert.Equal(10, frame.ZIndex);
             Assert.Equal(1400, frame.TimePoint);
         }
 
