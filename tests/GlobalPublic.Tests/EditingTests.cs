@@ -82,29 +82,20 @@ namespace GlobalPublic.Tests
             string replaced = sence.ImagePath;
             sence.ImagePath = blue;
             Assert.False(File.Exists(replaced));
-            AssertOnlyWorkingFile("Sence", blue);
+            TestFiles.AssertOnlyWorkingFile("Sence", blue);
 
             EMaterial material = new EMaterial { ImagePath = red };
-            AssertOnlyWorkingFile("Material", red);
+            TestFiles.AssertOnlyWorkingFile("Material", red);
             using (Image image = material.Image)
             {
                 Assert.Equal(new Size(40, 30), image.Size);
             }
 
             EAudio audio = new EAudio { AudioPath = sound };
-            AssertOnlyWorkingFile("Audio", sound);
+            TestFiles.AssertOnlyWorkingFile("Audio", sound);
             project.BackgroundMusic.AudioPath = sound;
             Assert.NotEqual(audio.AudioPath, project.BackgroundMusic.AudioPath);
             TestFiles.AssertSameBytes(sound, project.BackgroundMusic.AudioPath);
-        }
-
-        private static void AssertOnlyWorkingFile(string folder, string source)
-        {
-            string file = Assert.Single(Directory.GetFiles(Path.Combine(TestFiles.TempProjectPath, folder)));
-            Guid name;
-            Assert.True(Guid.TryParse(Path.GetFileNameWithoutExtension(file), out name));
-            Assert.Equal(Path.GetExtension(source), Path.GetExtension(file));
-            TestFiles.AssertSameBytes(source, file);
         }
 
         [Fact]

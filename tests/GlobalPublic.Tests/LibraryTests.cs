@@ -20,8 +20,7 @@ namespace GlobalPublic.Tests
             string stored = materials.ImageInfos.Add(red);
             Assert.Equal(stored, materials.ImageInfos.Add(sameRed));
             Assert.Single(materials.ImageInfos);
-            string copy = Assert.Single(Directory.GetFiles(Path.Combine(TestFiles.TempProjectPath, "Material")));
-            TestFiles.AssertSameBytes(red, copy);
+            string copy = TestFiles.AssertOnlyWorkingFile("Material", red);
 
             materials.ImageInfos.Load(blue);
             materials.ImageInfos.Load(blue);
@@ -33,10 +32,10 @@ namespace GlobalPublic.Tests
             Assert.True(File.Exists(copy));
 
             new ESenceManagement().ImageInfos.Add(red);
-            TestFiles.AssertSameBytes(red, Assert.Single(Directory.GetFiles(Path.Combine(TestFiles.TempProjectPath, "Sence"))));
+            TestFiles.AssertOnlyWorkingFile("Sence", red);
             string sound = TestFiles.Wav("sound", 1);
             new EAudioManagement().AudioInfos.Add(sound);
-            TestFiles.AssertSameBytes(sound, Assert.Single(Directory.GetFiles(Path.Combine(TestFiles.TempProjectPath, "Audio"))));
+            TestFiles.AssertOnlyWorkingFile("Audio", sound);
         }
     }
 }

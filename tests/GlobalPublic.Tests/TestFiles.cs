@@ -62,5 +62,18 @@ namespace GlobalPublic.Tests
             Assert.True(File.Exists(actual), actual + " is missing");
             Assert.Equal(File.ReadAllBytes(expected), File.ReadAllBytes(actual));
         }
+
+        /// <summary>
+        /// The working folder's only file is a copy of the source under a GUID name; returns its path.
+        /// </summary>
+        public static string AssertOnlyWorkingFile(string folder, string source)
+        {
+            string file = Assert.Single(Directory.GetFiles(Path.Combine(TempProjectPath, folder)));
+            Guid name;
+            Assert.True(Guid.TryParse(Path.GetFileNameWithoutExtension(file), out name));
+            Assert.Equal(Path.GetExtension(source), Path.GetExtension(file));
+            AssertSameBytes(source, file);
+            return file;
+        }
     }
 }
