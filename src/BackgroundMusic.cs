@@ -47,14 +47,14 @@ namespace GlobalPublic
             }
             set
             {
-                if (File.Exists(AudioPath))
-                {
-                    File.Delete(AudioPath);
-                }
                 string exName = Path.GetExtension(value);
                 string name = Guid.NewGuid().ToString();
                 string path = Global.Project.AudioTempDirectory + "\\" + name + exName;
                 File.Copy(value, path, true);
+                if (File.Exists(AudioPath))
+                {
+                    File.Delete(AudioPath);
+                }
                 audioName = name + exName;
                 Global.OnProjectChanged();
             }

@@ -73,14 +73,14 @@ namespace GlobalPublic
             }
             set
             {
-                if (File.Exists(ImagePath))
-                {
-                    File.Delete(ImagePath);
-                }
                 string exName = Path.GetExtension(value);
                 string name = Guid.NewGuid().ToString();
                 string path = Global.Project.MaterialTempDirectory + "\\" + name + exName;
                 File.Copy(value, path, true);
+                if (File.Exists(ImagePath))
+                {
+                    File.Delete(ImagePath);
+                }
                 imageName = name + exName;
                 Global.OnProjectChanged();
             }
@@ -304,8 +304,11 @@ namespace GlobalPublic
             {
                 item.ZIndex = owner.KeyFrames.Count;
                 item.Material = owner;
-                item.Width = item.Material.Image.Width;
-                item.Height = item.Material.Image.Height;
+                using (System.Drawing.Image image = item.Material.Image)
+                {
+                    item.Width = image.Width;
+                    item.Height = image.Height;
+                }
                 int index = base.Add(item);
                 Global.OnProjectChanged();
                 return index;

@@ -77,7 +77,11 @@ namespace GlobalPublic
             }
             set
             {
-                fPS = value;
+                if (fPS != value)
+                {
+                    fPS = value;
+                    Global.OnProjectChanged();
+                }
             }
         }
         /// <summary>
@@ -129,14 +133,14 @@ namespace GlobalPublic
             }
             set
             {
-                if (File.Exists(ImagePath))
-                {
-                    File.Delete(ImagePath);
-                }
                 string exName = Path.GetExtension(value);
                 string name = Guid.NewGuid().ToString();
                 string path = Global.Project.SenceTempDirectory + "\\" + name + exName;
                 File.Copy(value, path, true);
+                if (File.Exists(ImagePath))
+                {
+                    File.Delete(ImagePath);
+                }
                 imageName = name + exName;
                 Global.OnProjectChanged();
             }
@@ -187,22 +191,28 @@ namespace GlobalPublic
                     {
                         g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
                         g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.HighQualityBicubic;    //绘图质量最好
-                        if (Image != null)
+                        using (Image image = Image)
                         {
-                            g.DrawImage(Image, Bounds);
+                            if (image != null)
+                            {
+                                g.DrawImage(image, Bounds);
+                            }
                         }
                         //画所有图层
                         foreach (EMaterial eMaterial in Materials)
                         {
                             if (eMaterial.KeyFrames.Count > 0 && eMaterial.KeyFrames[0].StartTime == 0 && eMaterial.Visible)
                             {
-                                if (eMaterial.KeyFrames[0].TweenAnimation == null)
+                                using (Image image = eMaterial.Image)
                                 {
-                                    g.DrawImage(eMaterial.Image, eMaterial.KeyFrames[0].Bounds);
-                                }
-                                else
-                                {
-                                    g.DrawImage(eMaterial.Image, eMaterial.KeyFrames[0].TweenAnimation.StartTweenFrame.Bounds);
+                                    if (eMaterial.KeyFrames[0].TweenAnimation == null)
+                                    {
+                                        g.DrawImage(image, eMaterial.KeyFrames[0].Bounds);
+                                    }
+                                    else
+                                    {
+                                        g.DrawImage(image, eMaterial.KeyFrames[0].TweenAnimation.StartTweenFrame.Bounds);
+                                    }
                                 }
                             }
                         }

@@ -101,6 +101,15 @@ namespace GlobalPublic
                 return result;
             }
 
+            public override void Insert(int index, ETweenFrame value)
+            {
+                value.TweenAnimation = owner;
+
+                base.Insert(index, value);
+
+                Global.OnProjectChanged();
+            }
+
             /// <summary>
             /// Removal does not clear the frame's TweenAnimation reference.
             /// </summary>

@@ -82,9 +82,11 @@ namespace GlobalPublic.Tests
             string replaced = sence.ImagePath;
             sence.ImagePath = blue;
             Assert.False(File.Exists(replaced));
+            sence.ImagePath = sence.ImagePath;
             TestFiles.AssertOnlyWorkingFile("Sence", blue);
 
             EMaterial material = new EMaterial { ImagePath = red };
+            material.ImagePath = material.ImagePath;
             TestFiles.AssertOnlyWorkingFile("Material", red);
             using (Image image = material.Image)
             {
@@ -92,8 +94,10 @@ namespace GlobalPublic.Tests
             }
 
             EAudio audio = new EAudio { AudioPath = sound };
+            audio.AudioPath = audio.AudioPath;
             TestFiles.AssertOnlyWorkingFile("Audio", sound);
             project.BackgroundMusic.AudioPath = sound;
+            project.BackgroundMusic.AudioPath = project.BackgroundMusic.AudioPath;
             Assert.NotEqual(audio.AudioPath, project.BackgroundMusic.AudioPath);
             TestFiles.AssertSameBytes(sound, project.BackgroundMusic.AudioPath);
         }
