@@ -10,9 +10,9 @@ namespace GlobalPublic
     /// </summary>
     public  class EAudioManagement
     {
-        EAudiolImageInfoCollection audioInfos;
+        EAudioInfoCollection audioInfos;
 
-        public EAudiolImageInfoCollection AudioInfos
+        public EAudioInfoCollection AudioInfos
         {
             get { return audioInfos; }
             set { audioInfos = value; }
@@ -20,13 +20,13 @@ namespace GlobalPublic
 
         public EAudioManagement()
         {
-            this.audioInfos = new EAudiolImageInfoCollection(this);
+            this.audioInfos = new EAudioInfoCollection(this);
         }
 
         [Serializable]
-        public class EAudiolImageInfoCollection : ItemCollection<EAudioManagement, EFileInfo>
+        public class EAudioInfoCollection : ItemCollection<EAudioManagement, EFileInfo>
         {
-            public EAudiolImageInfoCollection(EAudioManagement owner)
+            public EAudioInfoCollection(EAudioManagement owner)
                 : base(owner)
             {
 
@@ -36,9 +36,9 @@ namespace GlobalPublic
             /// Registers an existing file in place, without copying it. This is used for files
             /// already in the working folder; a duplicate by content is ignored.
             /// </summary>
-            public void Load(String imagePath)
+            public void Load(String audioPath)
             {
-                var fileInfo = new EFileInfo() { FilePath = imagePath };
+                var fileInfo = new EFileInfo() { FilePath = audioPath };
 
                 var result = owner.AudioInfos.OfType<EFileInfo>().FirstOrDefault(s => s.FileMD5 == fileInfo.FileMD5);
 
@@ -52,24 +52,24 @@ namespace GlobalPublic
             /// Imports a file. Returns the stored path: the existing entry's path when identical
             /// content is already present, otherwise the path of a new copy.
             /// </summary>
-            public String Add(String imagePath)
+            public String Add(String audioPath)
             {
-                var fileInfo = new EFileInfo() { FilePath = imagePath };
+                var fileInfo = new EFileInfo() { FilePath = audioPath };
 
                 var result = owner.AudioInfos.OfType<EFileInfo>().FirstOrDefault(s => s.FileMD5 == fileInfo.FileMD5);
 
                 if (result == null)
                 {
-                    String exc = Path.GetExtension(imagePath);
+                    String exc = Path.GetExtension(audioPath);
 
-                    String imageName = Guid.NewGuid().ToString();
+                    String audioName = Guid.NewGuid().ToString();
 
                     // The copy gets a GUID name that keeps the source extension. Requires
                     // Global.Project to be set. Example: "a.mp3" becomes
                     // "<AudioTempDirectory>\<guid>.mp3".
-                    var newPath = String.Concat(Global.Project.AudioTempDirectory, @"\", imageName, exc);
+                    var newPath = String.Concat(Global.Project.AudioTempDirectory, @"\", audioName, exc);
 
-                    File.Copy(imagePath, newPath, true);
+                    File.Copy(audioPath, newPath, true);
                     
                     fileInfo.FilePath = newPath;
 
@@ -87,9 +87,9 @@ namespace GlobalPublic
             /// Matches by content, so any path holding the same bytes removes the entry. The copied
             /// file itself stays on disk.
             /// </summary>
-            public void Remove(String imagePath)
+            public void Remove(String audioPath)
             {
-                var fileInfo = new EFileInfo() { FilePath = imagePath };
+                var fileInfo = new EFileInfo() { FilePath = audioPath };
 
                 var result = owner.AudioInfos.OfType<EFileInfo>().FirstOrDefault(s => s.FileMD5 == fileInfo.FileMD5);
 
