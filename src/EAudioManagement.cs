@@ -60,14 +60,14 @@ namespace GlobalPublic
 
                 if (result == null)
                 {
-                    String exc = Path.GetExtension(audioPath);
+                    String extension = Path.GetExtension(audioPath);
 
                     String audioName = Guid.NewGuid().ToString();
 
                     // The copy gets a GUID name that keeps the source extension. Requires
                     // Global.Project to be set. Example: "a.mp3" becomes
                     // "<AudioTempDirectory>\<guid>.mp3".
-                    var newPath = String.Concat(Global.Project.AudioTempDirectory, @"\", audioName, exc);
+                    var newPath = String.Concat(Global.Project.AudioTempDirectory, @"\", audioName, extension);
 
                     File.Copy(audioPath, newPath, true);
                     

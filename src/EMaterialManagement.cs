@@ -51,11 +51,11 @@ namespace GlobalPublic {
                 var result = owner.ImageInfos.OfType<EFileInfo>().FirstOrDefault(s => s.FileMD5 == fileInfo.FileMD5);
 
                 if (result == null) {
-                    String exc = Path.GetExtension(imagePath);
+                    String extension = Path.GetExtension(imagePath);
 
                     String imageName = Guid.NewGuid().ToString();
 
-                    var newPath = String.Concat(Global.Project.MaterialTempDirectory, @"\", imageName, exc);
+                    var newPath = String.Concat(Global.Project.MaterialTempDirectory, @"\", imageName, extension);
 
                     // Overwrite is enabled, but with a fresh GUID name a clash is not expected.
                     File.Copy(imagePath, newPath, true);

@@ -49,11 +49,11 @@ namespace GlobalPublic {
                 var result = owner.ImageInfos.OfType<EFileInfo>().FirstOrDefault(s => s.FileMD5 == fileInfo.FileMD5);
 
                 if (result == null) {
-                    String exc = Path.GetExtension(imagePath);
+                    String extension = Path.GetExtension(imagePath);
 
                     String imageName = Guid.NewGuid().ToString();
 
-                    var newPath = String.Concat(Global.Project.SenceTempDirectory, @"\", imageName, exc);
+                    var newPath = String.Concat(Global.Project.SenceTempDirectory, @"\", imageName, extension);
 
                     // Requires Global.Project to be non-null, and its SenceTempDirectory must
                     // exist for the copy to succeed.
