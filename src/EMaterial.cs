@@ -68,8 +68,7 @@ namespace GlobalPublic
                 {
                     return "";
                 }
-                string path = Global.Project.MaterialTempDirectory + "\\" + imageName;
-                return path;
+                return Global.Project.MaterialTempDirectory + "\\" + imageName;
             }
             set
             {

@@ -716,8 +716,7 @@ namespace GlobalPublic
             {
                 return null;
             }
-            EProject project = LoadFromBinary(file);
-            return project;
+            return LoadFromBinary(file);
         }
         /// <summary>
         /// 保存到临时文件夹

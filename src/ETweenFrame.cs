@@ -190,13 +190,11 @@ namespace GlobalPublic
         {
             get
             {
-                int timePoint = TweenAnimation.KeyFrame.StartTime + ZIndex * 1000 / this.TweenAnimation.KeyFrame.Material.Sence.FPS;
-                return timePoint;
+                return TweenAnimation.KeyFrame.StartTime + ZIndex * 1000 / TweenAnimation.KeyFrame.Material.Sence.FPS;
             }
             set
             {
-                int zindex = (value - TweenAnimation.KeyFrame.StartTime) * this.TweenAnimation.KeyFrame.Material.Sence.FPS / 1000;
-                ZIndex = zindex;
+                ZIndex = (value - TweenAnimation.KeyFrame.StartTime) * TweenAnimation.KeyFrame.Material.Sence.FPS / 1000;
             }
         }
         /// <summary>
